@@ -58,6 +58,10 @@ namespace Hopscotch.Common
         
         private void Update()
         {
+            if (Input.GetKeyDown(KeyCode.Escape))
+            {
+                onAndroidBackClickedEvent?.Invoke();
+            }
         }
 
         #region Callbacks

@@ -11,6 +11,7 @@ namespace Hopscotch.Common
         
         #region Resources
         internal const string ENGLISH_TEXT_PATH = "Languages/english";
+        internal const string AUDIO_GROUP_MASTER_DATA_PATH = "MasterData/AudioGroupMasterData";
         internal const string LEVEL_CHUNK_DATA_PATH = "LevelData/LevelChunkData";
         #endregion
         

@@ -100,6 +100,7 @@ namespace Hopscotch.UI
             if (!_isInitialized)
                 Init();
 
+            _backButtonAction = onButtonClicked;
             _title.text = title.ToUpper();
             _messge.text = message;
             _buttonText.text = !string.IsNullOrEmpty(buttonText) ? buttonText : Localizer.GetInstance().GetLocalizedValue("OKAY");

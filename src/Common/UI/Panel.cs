@@ -5,7 +5,6 @@
  */
 using UnityEngine;
 
-using Hopscotch.Common.Messages.Panels;
 using System.Collections.Generic;
 using Hopscotch.Common.Audio;
 

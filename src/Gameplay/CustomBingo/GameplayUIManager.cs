@@ -4,7 +4,6 @@ using Hopscotch.Common.Audio;
 using System.Collections;
 using TMPro;
 using UnityEngine;
-using UnityEngine.PlayerLoop;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -65,6 +64,7 @@ namespace Hopscotch.Gameplay.CustomBingo
 
         internal void ShowPopup(string text)
         {
+            _popupText.text = text;
             _popupImage.gameObject.SetActive(true);
             _popupImage.DOKill();
             _popupImage.DOFade(0.5f, 0.5f);

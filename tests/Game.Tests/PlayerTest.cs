@@ -1,0 +1,56 @@
+/*
+ * Each test starts clean, as the player does: a fresh engine, then Init and 3 s until the main menu
+ * is up. Commands go through the player; what it prints is kept for the test.
+ */
+using System;
+using System.IO;
+using Hopscotch.Common;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    public abstract class PlayerTest : IDisposable
+    {
+        private readonly TextWriter _console = Console.Out;
+        private readonly StringWriter _output = new StringWriter();
+
+        protected PlayerTest()
+        {
+            Console.SetOut(_output);
+            Engine.Reset();
+            ManagerFactory.Refresh();
+            Player.Program.Start();
+        }
+
+        public void Dispose()
+        {
+            Console.SetOut(_console);
+        }
+
+        protected string Output => _output.ToString();
+
+        /// <summary>Runs the commands and gives what they printed.</summary>
+        protected string Run(params string[] commands)
+        {
+            var from = _output.GetStringBuilder().Length;
+            foreach (var command in commands)
+            {
+                Player.Program.Run(command);
+            }
+            return _output.ToString().Substring(from);
+        }
+
+        protected static bool Shown(string name)
+        {
+            return GameObject.Find(name) != null;
+        }
+
+        protected static T Get<T>(string name)
+        {
+            return GameObject.Find(name).GetComponent<T>();
+        }
+    }
+}
