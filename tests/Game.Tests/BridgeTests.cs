@@ -1,0 +1,38 @@
+using Hopscotch.Common;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class BridgeTests : PlayerTest
+    {
+        [Fact]
+        public void FlutterMessagesLoadTheNamedGameOnly()
+        {
+            Assert.NotNull(GameObject.Find("GameManager").GetComponent<UnityMessageManager>());
+            Assert.NotNull(GameObject.Find("FlutterIntegration").GetComponent<UnityMessageManager>());
+
+            Run("post GameManager LoadScene Settings", "wait 3");
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+
+            Run("post GameManager LoadScene MemoryBox", "wait 3");
+            Assert.Equal("MemoryBox", SceneManager.GetActiveScene().name);
+
+            Run("post GameManager LoadScene CustomBingo", "wait 3");
+            Assert.Equal("CustomBingo", SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void TheJavascriptHookShowsItsTextAndLoadsTheGame()
+        {
+            Run("post JavascriptHook OnGameSelected 1", "wait 0.5");
+            Assert.True(Shown("HookImage"));
+            Assert.Equal("Yes, working", Get<TextMeshProUGUI>("HookText").text);
+
+            Run("wait 3");
+            Assert.Equal("MemoryBox", SceneManager.GetActiveScene().name);
+        }
+    }
+}
