@@ -112,12 +112,7 @@ namespace Game.Tests
             Run("wait 1");
             Assert.Equal(new Vector3(540f, 300f, 0f), dragImage.position);
 
-            var raised = 0;
-            GameManager.OnDeveloperMode count = () => raised++;
-            GameManager.onDeveloperModeEvent += count;
-            Run("tap DeveloperToggle");
-            GameManager.onDeveloperModeEvent -= count;
-            Assert.Equal(1, raised);
+            Assert.Equal(1, DeveloperModeEventsRaisedBy("tap DeveloperToggle"));
 
             Assert.Contains("Common plays GameplayNavigation", Run("tap BackButton", "wait 3"));
             Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);

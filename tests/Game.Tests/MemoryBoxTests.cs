@@ -51,12 +51,7 @@ namespace Game.Tests
         [Fact]
         public void TheHudLeavesOrRestartsTheGame()
         {
-            var raised = 0;
-            GameManager.OnDeveloperMode count = () => raised++;
-            GameManager.onDeveloperModeEvent += count;
-            Run("tap DeveloperToggle");
-            GameManager.onDeveloperModeEvent -= count;
-            Assert.Equal(1, raised);
+            Assert.Equal(1, DeveloperModeEventsRaisedBy("tap DeveloperToggle"));
 
             Run("drag DraggableItem0 MemoryChest", "tap ChangeSceneButton", "wait 3");
             Assert.Equal("MemoryBox", SceneManager.GetActiveScene().name);

@@ -43,6 +43,16 @@ namespace Game.Tests
             return _output.ToString().Substring(from);
         }
 
+        protected int DeveloperModeEventsRaisedBy(string command)
+        {
+            var raised = 0;
+            GameManager.OnDeveloperMode count = () => raised++;
+            GameManager.onDeveloperModeEvent += count;
+            Run(command);
+            GameManager.onDeveloperModeEvent -= count;
+            return raised;
+        }
+
         protected static bool Shown(string name)
         {
             return GameObject.Find(name) != null;
