@@ -70,6 +70,7 @@ namespace UnityEngine
             _frame = 0;
             QuitRequested = false;
             Debug.unityLogger.logEnabled = true;
+            QualitySettings.SetQualityLevel(QualitySettings.names.Length - 1, false);
             Screen.safeArea = new Rect(0, 0, Screen.width, Screen.height);
             Input.mousePosition = Vector3.zero;
         }
