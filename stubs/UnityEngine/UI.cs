@@ -1,5 +1,6 @@
 /*
- * Stand-in for UnityEngine.UI: Image, Button, Slider (0..1) and Toggle, with their events.
+ * Stand-in for UnityEngine.UI: Image, Button, Slider (0..1) and Toggle, with their events. All
+ * listeners are runtime ones: the host wires buttons in code, as the editor would.
  */
 using UnityEngine.Events;
 
