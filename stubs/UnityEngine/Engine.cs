@@ -144,16 +144,7 @@ namespace UnityEngine
             {
                 _building = false;
             }
-            foreach (var gameObject in _objects.Skip(first).ToList())
-            {
-                foreach (var behaviour in gameObject._components.OfType<Behaviour>().ToList())
-                {
-                    if (gameObject.activeInHierarchy)
-                    {
-                        Wake(behaviour);
-                    }
-                }
-            }
+            WakeActive(_objects.Skip(first).ToList());
             SceneManager.RaiseLoaded(sceneName);
         }
 
@@ -236,14 +227,30 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Wakes each behaviour of the objects that are active in their hierarchy, in order.</summary>
+        private static void WakeActive(List<GameObject> objects)
+        {
+            foreach (var gameObject in objects)
+            {
+                foreach (var behaviour in gameObject._components.OfType<Behaviour>().ToList())
+                {
+                    if (gameObject.activeInHierarchy)
+                    {
+                        Wake(behaviour);
+                    }
+                }
+            }
+        }
+
         internal static void SetActive(GameObject gameObject, bool value)
         {
-            var before = Hierarchy(gameObject).Where(o => o.activeInHierarchy).ToList();
-            gameObject._activeSelf = value;
             if (_building)
             {
+                gameObject._activeSelf = value;
                 return;
             }
+            var before = Hierarchy(gameObject).Where(o => o.activeInHierarchy).ToList();
+            gameObject._activeSelf = value;
             var after = Hierarchy(gameObject).Where(o => o.activeInHierarchy).ToList();
             var changed = value ? after.Except(before) : before.Except(after);
             foreach (var behaviour in changed.SelectMany(o => o._components).OfType<Behaviour>().ToList())
@@ -305,12 +312,9 @@ namespace UnityEngine
             }
             clone.name = original.name + "(Clone)";
             _building = building;
-            if (!_building && clone.activeInHierarchy)
+            if (!_building)
             {
-                foreach (var behaviour in Hierarchy(clone).Where(o => o.activeInHierarchy).SelectMany(o => o._components).OfType<Behaviour>().ToList())
-                {
-                    Wake(behaviour);
-                }
+                WakeActive(Hierarchy(clone).ToList());
             }
             return clone;
         }
