@@ -1,4 +1,5 @@
 using Hopscotch.Common;
+using Hopscotch.UI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -16,12 +17,17 @@ namespace Game.Tests
 
             Run("post GameManager LoadScene Settings", "wait 3");
             Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            Assert.IsType<HomeMenuPanel>(PanelManager.currentPanel);
+            Assert.True(Shown("HomeMenuRoot"));
+            Assert.False(Shown("LoadingRoot"));
 
             Run("post GameManager LoadScene MemoryBox", "wait 3");
             Assert.Equal("MemoryBox", SceneManager.GetActiveScene().name);
 
-            Run("post GameManager LoadScene CustomBingo", "wait 3");
+            var output = Run("post GameManager LoadScene CustomBingo", "wait 3");
             Assert.Equal("CustomBingo", SceneManager.GetActiveScene().name);
+            Assert.Equal(2, output.Split("CustomBingo scene has loaded").Length);
+            Assert.InRange(output.IndexOf("Async Loading Scene CustomBingo"), 0, output.IndexOf("CustomBingo scene has loaded"));
         }
 
         [Fact]
