@@ -31,8 +31,8 @@ namespace Game.Tests
         public void ADropFillsTheNextSlot()
         {
             Run("drag DraggableItem2 MemoryChest", "wait 1");
-            var slot = Slots()[1];
-            Assert.Equal("Memory1", slot.name);
+            var slot = Slots()[0];
+            Assert.Equal("Memory0", slot.name);
             Assert.Equal("Picture2", slot.sprite.name);
             Assert.Equal(0.5f, slot.color.a, 2);
             Assert.Equal("ItemContent", GameObject.Find("DraggableItem2").transform.parent.name);
@@ -45,7 +45,10 @@ namespace Game.Tests
             {
                 Run($"drag DraggableItem{i} MemoryChest");
             }
-            Assert.Equal(new[] { "Picture6", "Picture1", "Picture2", "Picture3", "Picture4", "Picture5" }, Slots().Select(s => s.sprite.name));
+            Assert.Equal(new[] { "Picture1", "Picture2", "Picture3", "Picture4", "Picture5", "Picture6" }, Slots().Select(s => s.sprite.name));
+
+            Run("drag DraggableItem0 MemoryChest");
+            Assert.Equal(new[] { "Picture0", "Picture2", "Picture3", "Picture4", "Picture5", "Picture6" }, Slots().Select(s => s.sprite.name));
         }
 
         [Fact]

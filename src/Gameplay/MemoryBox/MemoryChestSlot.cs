@@ -44,12 +44,12 @@ namespace Hopscotch.Gameplay.MemoryBox
 
             target.IsDropped = target != null;
 
+            onMemoryAddedEvent?.Invoke(draggable);
             _memoryIndex++;
             if (_memoryIndex > _gameplayManager.GetMemoryCollectLimit() - 1)
             {
                 _memoryIndex = 0;
             }
-            onMemoryAddedEvent?.Invoke(draggable);
         }
         #endregion
 
