@@ -261,7 +261,7 @@ namespace UnityEngine
                 }
                 else if (behaviour._awoken && behaviour.enabled)
                 {
-                    _routines.RemoveAll(r => r.Owner == behaviour);
+                    StopCoroutines(behaviour);
                     Send(behaviour, "OnDisable");
                 }
             }
@@ -402,7 +402,7 @@ namespace UnityEngine
             return new Coroutine();
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner)
+        internal static void StopCoroutines(Behaviour owner)
         {
             _routines.RemoveAll(r => r.Owner == owner);
         }
