@@ -35,11 +35,20 @@ namespace Game.Tests
         /// <summary>Runs the commands and gives what they printed.</summary>
         protected string Run(params string[] commands)
         {
-            var from = _output.GetStringBuilder().Length;
-            foreach (var command in commands)
+            return Played(() =>
             {
-                Player.Program.Run(command);
-            }
+                foreach (var command in commands)
+                {
+                    Player.Program.Run(command);
+                }
+            });
+        }
+
+        /// <summary>Gives what the action printed.</summary>
+        protected string Played(Action play)
+        {
+            var from = _output.GetStringBuilder().Length;
+            play();
             return _output.ToString().Substring(from);
         }
 

@@ -116,12 +116,5 @@ namespace Game.Tests
         {
             Assert.Equal("07:03:05", Utilities.FormatTime(5, 3, 7));
         }
-
-        private string Played(System.Action play)
-        {
-            var from = Output.Length;
-            play();
-            return Output.Substring(from);
-        }
     }
 }
