@@ -58,6 +58,7 @@ namespace Hopscotch.Common
             Debug.LogFormat("<color=green>Loading Scene {0}</color>", sceneName);
             
             PanelManager.AddPanel(ManagerFactory.Get<LoadingPanel>());
+            _currentSceneName = sceneName;
             SceneManager.LoadScene(sceneName);
         }
 
@@ -143,7 +144,7 @@ namespace Hopscotch.Common
         //Returns Previous Scene
         internal string GetPrevScene()
         {
-            return _prevSceneName.ToString();
+            return _prevSceneName?.ToString();
         }
         #endregion
     }

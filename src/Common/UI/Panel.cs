@@ -16,7 +16,7 @@ namespace Hopscotch.Common.UI
 		[SerializeField] protected bool _isStackable = true;
 		[SerializeField] protected GameObject _panelRoot;
 		
-		private List<Panel> _backBtnPanelStoppers = new List<Panel>();
+		[SerializeField] private List<Panel> _backBtnPanelStoppers = new List<Panel>();
 		private PanelManager _panelManager;
 
 		public abstract void OnAndroidBack();
@@ -58,8 +58,6 @@ namespace Hopscotch.Common.UI
 			{
 				return false;
 			}
-
-			_backBtnPanelStoppers.Clear();
 
 			foreach (var panel in _backBtnPanelStoppers)
 			{

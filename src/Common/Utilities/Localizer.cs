@@ -54,9 +54,9 @@ namespace Hopscotch.Common.Utilities
             if (englishLocalizedText == null)
                 return result;
 
-            if (englishLocalizedText.ContainsKey(key))
+            if (englishLocalizedText.ContainsKey(result))
             {
-                result = GetStyledData(englishLocalizedText[key]);
+                result = GetStyledData(englishLocalizedText[result]);
                 return result;
             }
 
