@@ -180,8 +180,8 @@ namespace Hopscotch.Gameplay.CustomBingo
         internal void TestDrag()
         {
             Vector2 originalPosition = _dragImage.transform.position;
-            _dragImage.DOKill();
-            _dragImage.transform.DOMove(_tileContent.anchoredPosition, 1f).OnComplete(() =>
+            _dragImage.transform.DOKill();
+            _dragImage.transform.DOMove(_tileContent.position, 1f).OnComplete(() =>
             {
                 _dragImage.transform.DOMove(originalPosition, 1f);
             });
