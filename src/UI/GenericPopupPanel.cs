@@ -73,6 +73,7 @@ namespace Hopscotch.UI
             _okayButtonAction = null;
             _cancleButton?.onClick.RemoveAllListeners();
             _cancelButtonAction = null;
+            _closeButton?.onClick.RemoveAllListeners();
 
             _isInitialized = false;
         }

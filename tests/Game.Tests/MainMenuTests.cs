@@ -124,7 +124,9 @@ namespace Game.Tests
             var angle = spinner.rotation.eulerAngles.z;
             Run("wait 0.5");
             Assert.Equal(angle - 90f, spinner.rotation.eulerAngles.z, 1);
-            Run("tap PopupCloseButton");
+            // The popup's third showing: its close button plays once and hands back to home.
+            Assert.Single(Run("tap PopupCloseButton").Split('\n'), line => line.EndsWith("plays MenuNavigation"));
+            Assert.Same(ManagerFactory.Get<HomeMenuPanel>(), PanelManager.currentPanel);
             Assert.False(Shown("PopupRoot"));
             Assert.Equal(2, clicks);
         }
