@@ -47,13 +47,13 @@ namespace Hopscotch.UI
             switch (levelIndex)
             {
                 case 0:
-                    sceneName = "CustomBingo";
+                    sceneName = GlobalConstants.CUSTOM_BINGO;
                     break;
                 case 1:
-                    sceneName = "MemoryBox";
+                    sceneName = GlobalConstants.MEMORY_BOX;
                     break;
                 default:
-                    sceneName = "CustomBingo";
+                    sceneName = GlobalConstants.CUSTOM_BINGO;
                     break;
             }
 

@@ -104,7 +104,7 @@ namespace Hopscotch.UI
             _backButtonAction = onButtonClicked;
             _title.text = title.ToUpper();
             _messge.text = message;
-            _buttonText.text = !string.IsNullOrEmpty(buttonText) ? buttonText : Localizer.GetInstance().GetLocalizedValue("OKAY");
+            _buttonText.text = !string.IsNullOrEmpty(buttonText) ? buttonText : Localizer.GetInstance().GetLocalizedValue(LocaliserKeyConstants.OKAY);
             ToggleButtonPlaceHolder(true);
             _loading.gameObject?.SetActive(!isBackButtonRequired);
             _backBtn.gameObject?.SetActive(isBackButtonRequired);
@@ -118,8 +118,8 @@ namespace Hopscotch.UI
 
             _title.text = title.ToUpper();
             _messge.text = message;
-            _okayButtonText.text = !string.IsNullOrEmpty(buttonOneText) ? buttonOneText : Localizer.GetInstance().GetLocalizedValue("OKAY");
-            _cancelButtonText.text = !string.IsNullOrEmpty(buttonTwoText) ? buttonTwoText : Localizer.GetInstance().GetLocalizedValue("CANCEL");
+            _okayButtonText.text = !string.IsNullOrEmpty(buttonOneText) ? buttonOneText : Localizer.GetInstance().GetLocalizedValue(LocaliserKeyConstants.OKAY);
+            _cancelButtonText.text = !string.IsNullOrEmpty(buttonTwoText) ? buttonTwoText : Localizer.GetInstance().GetLocalizedValue(LocaliserKeyConstants.CANCEL);
             _okayButtonAction = buttonOneAction;
             _cancelButtonAction = buttonTwoAction;
             _closeButton.gameObject?.SetActive(true);

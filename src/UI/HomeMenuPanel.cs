@@ -33,7 +33,7 @@ namespace Hopscotch.UI
 
         private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
         {
-            if (scene.name.Equals("MainMenu"))
+            if (scene.name.Equals(GlobalConstants.MAIN_MENU))
             {
                 PanelManager.AddPanel(this);
             }
@@ -93,15 +93,15 @@ namespace Hopscotch.UI
             // The popup is configured before it is added, so its text and actions are in place
             // when it opens; YES quits the application, and NO runs an empty action, after which
             // the popup's own listener removes it.
-            genericPopupPanel?.SetUITwoButtonPopup(Localizer.GetInstance().GetLocalizedValue("WARNING"),
-                Localizer.GetInstance().GetLocalizedValue("ARE_YOU_SURE_YOU_WANT_TO_EXIT_THE_GAME"),
+            genericPopupPanel?.SetUITwoButtonPopup(Localizer.GetInstance().GetLocalizedValue(LocaliserKeyConstants.WARNING),
+                Localizer.GetInstance().GetLocalizedValue(LocaliserKeyConstants.ARE_YOU_SURE_YOU_WANT_TO_EXIT_THE_GAME),
                     () =>
                     {
                         Application.Quit();
                     },
                     () => { return; },
-                    Localizer.GetInstance().GetLocalizedValue("YES"),
-                    Localizer.GetInstance().GetLocalizedValue("NO"));
+                    Localizer.GetInstance().GetLocalizedValue(LocaliserKeyConstants.YES),
+                    Localizer.GetInstance().GetLocalizedValue(LocaliserKeyConstants.NO));
             PanelManager.AddPanel(genericPopupPanel);
         }
 

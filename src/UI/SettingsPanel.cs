@@ -64,7 +64,7 @@ namespace Hopscotch.UI
             SetMusicSliderState(_audioManager.GetMusic ? 1 : 0);
             // PlayerPrefs.GetInt returns 0 when the key was never saved, so notifications start
             // off.
-            SetNotificationSliderState(PlayerPrefs.GetInt("NotificationKey"));
+            SetNotificationSliderState(PlayerPrefs.GetInt(GlobalConstants.NOTIFICATION_KEY));
 
             // Running the handlers brings the labels in line with the new values; they also write
             // the same states back.
@@ -92,7 +92,7 @@ namespace Hopscotch.UI
         {
             bool isOn = _notificationSlider.value == 0f;
             _notificationText.text = SetText(isOn);
-            PlayerPrefs.SetInt("NotificationKey", (int)_notificationSlider.value);
+            PlayerPrefs.SetInt(GlobalConstants.NOTIFICATION_KEY, (int)_notificationSlider.value);
         }
 
         public override void OnBackClicked()

@@ -72,9 +72,9 @@ namespace Hopscotch.Common.UI
 
 		protected virtual void PlayMenuNavigationSound()
 		{
-			// Plays the "MenuNavigation" clip from the "Common" group; if no AudioManager is
+			// Plays the "MenuNavigation" clip on the "Common" source; if no AudioManager is
 			// available, no sound plays.
-			ManagerFactory.Get<AudioManager>()?.Play("Common", "MenuNavigation", null, 0f);
+			ManagerFactory.Get<AudioManager>()?.Play(AudioConstants.COMMON_SOURCE, AudioConstants.MENU_NAVIGATION, null, 0f);
 		}
 	}
 }

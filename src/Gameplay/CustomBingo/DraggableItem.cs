@@ -1,3 +1,4 @@
+using Hopscotch.Common;
 using Hopscotch.Common.Utilities;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,7 +16,7 @@ namespace Hopscotch.Gameplay.CustomBingo
         internal void Init(Sprite sprite, ushort index)
         {
             _image.sprite = sprite;
-            transform.name = $"DraggableItem{index.ToString()}";
+            transform.name = $"{GlobalConstants.DRAGGABLE_ITEM}{index}";
         }
 
         internal void Reset()

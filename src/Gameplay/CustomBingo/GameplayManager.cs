@@ -24,7 +24,7 @@ namespace Hopscotch.Gameplay.CustomBingo
         [SerializeField] private List<DraggableItem> _itemPrefabs;
         [SerializeField] private List<Sprite> _sprites;
 
-        private Tile[,] _tileMatrix = new Tile[5, 5];
+        private Tile[,] _tileMatrix = new Tile[GlobalConstants.MAX_BINGO_LENGTH, GlobalConstants.MAX_BINGO_LENGTH];
 
         [SerializeField] private ushort _maxTiles = 25;
         [SerializeField] private ushort _maxItems = 7;
@@ -101,7 +101,7 @@ namespace Hopscotch.Gameplay.CustomBingo
 
         private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
         {
-            if (!scene.name.Equals("CustomBingo")) { return; }
+            if (!scene.name.Equals(GlobalConstants.CUSTOM_BINGO)) { return; }
             StartGame();
         }
 
@@ -162,8 +162,8 @@ namespace Hopscotch.Gameplay.CustomBingo
         private string GetMatrixIndices(int i)
         {
             int row = 0, col = 0;
-            row = i / 5;
-            col = i % 5;
+            row = i / GlobalConstants.MAX_BINGO_LENGTH;
+            col = i % GlobalConstants.MAX_BINGO_LENGTH;
 
             _tileMatrix[row, col] = _spawnedTiles[i];
             Debug.Log($"TileMatrix ({row},{col}) = {i}");
@@ -190,7 +190,7 @@ namespace Hopscotch.Gameplay.CustomBingo
         internal bool CanStrikeOff()
         {
             var result = false;
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < GlobalConstants.MAX_BINGO_LENGTH; i++)
             {
                 if (_tileMatrix[i, 0].GetActiveState() && _tileMatrix[i, 1].GetActiveState() && _tileMatrix[i, 2].GetActiveState() && _tileMatrix[i, 3].GetActiveState() && _tileMatrix[i, 4].GetActiveState())
                 {

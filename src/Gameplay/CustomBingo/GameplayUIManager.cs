@@ -68,7 +68,7 @@ namespace Hopscotch.Gameplay.CustomBingo
             _popupImage.gameObject.SetActive(true);
             _popupImage.DOKill();
             _popupImage.DOFade(0.5f, 0.5f);
-            Invoke("HidePopup", 3f);
+            Invoke(nameof(HidePopup), 3f);
         }
 
         private void HidePopup()
@@ -84,7 +84,7 @@ namespace Hopscotch.Gameplay.CustomBingo
         {
             while (true)
             {
-                yield return new WaitForSeconds(3f);
+                yield return new WaitForSeconds(GlobalConstants.GAME_START_DELAY);
                 Debug.Log("Game Start");
 
             }
@@ -109,7 +109,7 @@ namespace Hopscotch.Gameplay.CustomBingo
             var sceneLoadMan = ManagerFactory.Get<SceneLoadManager>();
             if (sceneLoadMan != null)
             {
-                sceneLoadMan.LoadSceneAsync("MainMenu");
+                sceneLoadMan.LoadSceneAsync(GlobalConstants.MAIN_MENU);
             }
         }
 
@@ -121,12 +121,12 @@ namespace Hopscotch.Gameplay.CustomBingo
         public void OnChangeSceneClicked()
         {
             _HUD.SetActive(false);
-            ManagerFactory.Get<AudioManager>()?.LoadAudioGroup("CommonAudioGroup");
+            ManagerFactory.Get<AudioManager>()?.LoadAudioGroup(AudioConstants.COMMON_GROUP);
 
             var sceneLoadMan = ManagerFactory.Get<SceneLoadManager>();
             if (sceneLoadMan != null)
             {
-                sceneLoadMan.LoadSceneAsync("MemoryBox");
+                sceneLoadMan.LoadSceneAsync(GlobalConstants.MEMORY_BOX);
             }
         }
 
@@ -142,7 +142,7 @@ namespace Hopscotch.Gameplay.CustomBingo
         #region Audio Functions
         void PlayGameplayNavigationSound()
         {
-            ManagerFactory.Get<AudioManager>()?.Play("Common", "GameplayNavigation");
+            ManagerFactory.Get<AudioManager>()?.Play(AudioConstants.COMMON_SOURCE, AudioConstants.GAMEPLAY_NAVIGATION);
         }
         #endregion
     }

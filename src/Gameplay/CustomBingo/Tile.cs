@@ -63,7 +63,7 @@ namespace Hopscotch.Gameplay.CustomBingo
             _matrixIndex = matrixIndex;
 
             _tileIndex = index;
-            transform.name = "Tile" + _matrixIndex;
+            transform.name = GlobalConstants.TILE + _matrixIndex;
             
             _tileType = TileType.None;
         }
@@ -88,7 +88,7 @@ namespace Hopscotch.Gameplay.CustomBingo
         internal void Reset()
         {
             _tileIndex = 0;
-            transform.name = "Tile";
+            transform.name = GlobalConstants.TILE;
             _tileType = TileType.None;
             _text = string.Empty;
             _sprite = null;

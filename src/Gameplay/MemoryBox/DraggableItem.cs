@@ -2,6 +2,7 @@
  * Picture item for the memory game that holds a sprite, shows it in its Image and takes a name
  * from its index, so index 3 gives "DraggableItem3".
  */
+using Hopscotch.Common;
 using Hopscotch.Common.Utilities;
 using UnityEngine;
 using UnityEngine.UI;
@@ -28,7 +29,7 @@ namespace Hopscotch.Gameplay.MemoryBox
             // The sprite is stored so GetSprite returns the same one that is shown.
             _sprite = sprite;
             _image.sprite = sprite;
-            transform.name = "DraggableItem" + index.ToString();
+            transform.name = GlobalConstants.DRAGGABLE_ITEM + index;
         }
 
         internal void Reset()

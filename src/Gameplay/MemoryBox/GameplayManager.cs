@@ -94,7 +94,7 @@ namespace Hopscotch.Gameplay.MemoryBox
 
         private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
         {
-            if (!scene.name.Equals("MemoryBox")) { return; }
+            if (!scene.name.Equals(GlobalConstants.MEMORY_BOX)) { return; }
             StartGame();
         }
 

@@ -55,7 +55,7 @@ namespace Hopscotch.Gameplay.MemoryBox
         {
             while (true)
             {
-                yield return new WaitForSeconds(3f);
+                yield return new WaitForSeconds(GlobalConstants.GAME_START_DELAY);
                 Debug.Log("Game Start");
 
             }
@@ -80,19 +80,19 @@ namespace Hopscotch.Gameplay.MemoryBox
             var sceneLoadMan = ManagerFactory.Get<SceneLoadManager>();
             if (sceneLoadMan != null)
             {
-                sceneLoadMan.LoadSceneAsync("MainMenu");
+                sceneLoadMan.LoadSceneAsync(GlobalConstants.MAIN_MENU);
             }
         }
 
         public void OnChangeSceneClicked()
         {
             _HUD.SetActive(false);
-            ManagerFactory.Get<AudioManager>()?.LoadAudioGroup("CommonAudioGroup");
+            ManagerFactory.Get<AudioManager>()?.LoadAudioGroup(AudioConstants.COMMON_GROUP);
 
             var sceneLoadMan = ManagerFactory.Get<SceneLoadManager>();
             if (sceneLoadMan != null)
             {
-                sceneLoadMan.LoadSceneAsync("MemoryBox");
+                sceneLoadMan.LoadSceneAsync(GlobalConstants.MEMORY_BOX);
             }
         }
 
@@ -108,7 +108,7 @@ namespace Hopscotch.Gameplay.MemoryBox
         #region Audio Functions
         void PlayGameplayNavigationSound()
         {
-            ManagerFactory.Get<AudioManager>()?.Play("Common", "GameplayNavigation");
+            ManagerFactory.Get<AudioManager>()?.Play(AudioConstants.COMMON_SOURCE, AudioConstants.GAMEPLAY_NAVIGATION);
         }
         #endregion
     }

@@ -1,4 +1,5 @@
 using DG.Tweening;
+using Hopscotch.Common;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -19,7 +20,7 @@ namespace Hopscotch.Gameplay.MemoryBox
             _index = index;
             _sprite = sprite;
 
-            transform.name = $"Memory{_index.ToString()}";
+            transform.name = $"{GlobalConstants.MEMORY}{_index}";
             _image.sprite = _sprite;
             _image.DOKill();
             _image.DOFade(0.5f, 0.5f);
