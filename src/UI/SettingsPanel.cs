@@ -53,10 +53,10 @@ namespace Hopscotch.UI
         }
 
         /// <summary>
-        /// A slider at 1 makes isOn false in the handlers and so gives the label "ON"; a slider at
+        /// A slider at 1 makes isOff false in the handlers and so gives the label "ON"; a slider at
         /// 0 gives "OFF".
         /// </summary>
-        private string SetText(bool isOn) => isOn == false ? "ON" : "OFF";
+        private string GetStateText(bool isOff) => isOff == false ? "ON" : "OFF";
 
         private void SetSliderValues()
         {
@@ -75,23 +75,23 @@ namespace Hopscotch.UI
 
         public void OnSoundSliderChanged()
         {
-            bool isOn = _soundSlider.value == 0f;
-            _soundText.text = SetText(isOn);
-            // Because of the inverted flag, slider 1 turns sound on and slider 0 turns it off.
-            _audioManager.SetSound(!isOn);
+            bool isOff = _soundSlider.value == 0f;
+            _soundText.text = GetStateText(isOff);
+            // Slider 1 turns sound on and slider 0 turns it off.
+            _audioManager.SetSound(!isOff);
         }
 
         public void OnMusicSliderChanged()
         {
-            bool isOn = _musicSlider.value == 0f;
-            _musicText.text = SetText(isOn);
-            _audioManager.SetMusic(!isOn);
+            bool isOff = _musicSlider.value == 0f;
+            _musicText.text = GetStateText(isOff);
+            _audioManager.SetMusic(!isOff);
         }
 
         public void OnNotificationSliderChanged()
         {
-            bool isOn = _notificationSlider.value == 0f;
-            _notificationText.text = SetText(isOn);
+            bool isOff = _notificationSlider.value == 0f;
+            _notificationText.text = GetStateText(isOff);
             PlayerPrefs.SetInt(GlobalConstants.NOTIFICATION_KEY, (int)_notificationSlider.value);
         }
 

@@ -64,9 +64,9 @@ namespace Hopscotch.Common.Utilities
         }
         
         ///Handles All unique text types that are to be localised
-        private string GetStyledData(string _text)
+        private string GetStyledData(string text)
         {
-            return _text;
+            return text;
         }
         #endregion
     }

@@ -23,12 +23,12 @@ namespace Hopscotch.Common.Utilities
         public void OnDrop(PointerEventData eventData)
         {
             if (eventData == null || eventData.pointerDrag == null) return;
-            TargetDragDrop i = eventData.pointerDrag?.GetComponent<TargetDragDrop>();
-            if (i == null) return;
+            TargetDragDrop dragDrop = eventData.pointerDrag.GetComponent<TargetDragDrop>();
+            if (dragDrop == null) return;
             // Subscribers run before Reset, so they see the element where it was released; Reset
             // then clears its IsDropped flag.
-            onDroppedEvent?.Invoke(i?.gameObject);
-            i?.Reset();
+            onDroppedEvent?.Invoke(dragDrop.gameObject);
+            dragDrop.Reset();
         }
     }
 }

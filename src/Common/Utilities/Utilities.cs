@@ -33,9 +33,9 @@ namespace Hopscotch.Common.Utilities
             return curIndex;
         }
 
-        internal static bool HasComponent<T>(this GameObject flag) where T : Component
+        internal static bool HasComponent<T>(this GameObject gameObject) where T : Component
         {
-            return flag.GetComponent<T>() != null;
+            return gameObject.GetComponent<T>() != null;
         }
         
         internal static string FormatTime(ulong seconds, ulong mins, ulong hours)

@@ -106,10 +106,10 @@ namespace Hopscotch.Gameplay.CustomBingo
             _HUD.SetActive(false);
             PlayGameplayNavigationSound();
 
-            var sceneLoadMan = ManagerFactory.Get<SceneLoadManager>();
-            if (sceneLoadMan != null)
+            var sceneLoadManager = ManagerFactory.Get<SceneLoadManager>();
+            if (sceneLoadManager != null)
             {
-                sceneLoadMan.LoadSceneAsync(GlobalConstants.MAIN_MENU);
+                sceneLoadManager.LoadSceneAsync(GlobalConstants.MAIN_MENU);
             }
         }
 
@@ -123,10 +123,10 @@ namespace Hopscotch.Gameplay.CustomBingo
             _HUD.SetActive(false);
             ManagerFactory.Get<AudioManager>()?.LoadAudioGroup(AudioConstants.COMMON_GROUP);
 
-            var sceneLoadMan = ManagerFactory.Get<SceneLoadManager>();
-            if (sceneLoadMan != null)
+            var sceneLoadManager = ManagerFactory.Get<SceneLoadManager>();
+            if (sceneLoadManager != null)
             {
-                sceneLoadMan.LoadSceneAsync(GlobalConstants.MEMORY_BOX);
+                sceneLoadManager.LoadSceneAsync(GlobalConstants.MEMORY_BOX);
             }
         }
 

@@ -151,8 +151,8 @@ namespace Hopscotch.Gameplay.MemoryBox
 
             for (int i = 0; i < _memoriesLimit; i++)
             {
-                var obj2 = FetchMemory();
-                var memory = obj2.HasComponent<Memory>() ? obj2.GetComponent<Memory>() : null;
+                var obj = FetchMemory();
+                var memory = obj.HasComponent<Memory>() ? obj.GetComponent<Memory>() : null;
                 memory.Reset();
             }
         }

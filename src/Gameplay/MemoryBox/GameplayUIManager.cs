@@ -77,10 +77,10 @@ namespace Hopscotch.Gameplay.MemoryBox
             _HUD.SetActive(false);
             PlayGameplayNavigationSound();
 
-            var sceneLoadMan = ManagerFactory.Get<SceneLoadManager>();
-            if (sceneLoadMan != null)
+            var sceneLoadManager = ManagerFactory.Get<SceneLoadManager>();
+            if (sceneLoadManager != null)
             {
-                sceneLoadMan.LoadSceneAsync(GlobalConstants.MAIN_MENU);
+                sceneLoadManager.LoadSceneAsync(GlobalConstants.MAIN_MENU);
             }
         }
 
@@ -89,10 +89,10 @@ namespace Hopscotch.Gameplay.MemoryBox
             _HUD.SetActive(false);
             ManagerFactory.Get<AudioManager>()?.LoadAudioGroup(AudioConstants.COMMON_GROUP);
 
-            var sceneLoadMan = ManagerFactory.Get<SceneLoadManager>();
-            if (sceneLoadMan != null)
+            var sceneLoadManager = ManagerFactory.Get<SceneLoadManager>();
+            if (sceneLoadManager != null)
             {
-                sceneLoadMan.LoadSceneAsync(GlobalConstants.MEMORY_BOX);
+                sceneLoadManager.LoadSceneAsync(GlobalConstants.MEMORY_BOX);
             }
         }
 
