@@ -71,7 +71,7 @@ namespace Hopscotch.Common
             if (scene.name.Equals(GlobalConstants.INIT))
             {
                 //Init
-                var audioManager = ManagerFactory.Get<Audio.AudioManager>();
+                var audioManager = ManagerFactory.Get<AudioManager>();
 
                 audioManager?.LoadAudioGroup(AudioConstants.COMMON_GROUP);
                 
@@ -93,7 +93,7 @@ namespace Hopscotch.Common
 
         public void LoadScene(string sceneName)
         {
-            var audioManager = ManagerFactory.Get<Audio.AudioManager>();
+            var audioManager = ManagerFactory.Get<AudioManager>();
             
             audioManager?.LoadAudioGroup(AudioConstants.COMMON_GROUP);
             

@@ -47,7 +47,7 @@ namespace Hopscotch.Common.Pool
         ///Get Method handles objects which are active in hierarchy
         internal T Get<T>(Transform newParent = null, bool shouldSearchChildren = false) where T : Object
         {
-            var obj = base.Get() as Object;
+            var obj = base.Get();
 
             if (((GameObject) obj).activeInHierarchy)
             {
@@ -69,9 +69,9 @@ namespace Hopscotch.Common.Pool
             
             ((GameObject) obj).SetActive(true);
             transform.SetParent(newParent);
-            ((GameObject) obj).transform.localScale = Vector3.one;
-            ((GameObject) obj).transform.position = Vector3.zero;
-            ((GameObject) obj).transform.rotation = Quaternion.identity;
+            transform.localScale = Vector3.one;
+            transform.position = Vector3.zero;
+            transform.rotation = Quaternion.identity;
 
             return component;
         }

@@ -42,7 +42,7 @@ namespace Hopscotch.Common.Utilities
             // use.
             if (!_canDrag) return;
             // The world position is captured once here, and Reset moves back to it.
-            _originalRectPosition = _target.GetComponent<RectTransform>().position;
+            _originalRectPosition = _target.position;
             _parent = _target.parent.GetComponent<RectTransform>();
         }
 
@@ -57,7 +57,7 @@ namespace Hopscotch.Common.Utilities
             {
                 // Follows the mouse directly rather than the drag event's position, so the element
                 // moves once per rendered frame.
-                _target.transform.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+                _target.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
             }
         }
 
@@ -70,7 +70,7 @@ namespace Hopscotch.Common.Utilities
             // Turning off raycasts lets the pointer reach the slot underneath, so that slot's
             // OnDrop can fire.
             _image.raycastTarget = false;
-            eventData.pointerDrag.transform.parent = _parent.transform.parent.transform.parent;
+            eventData.pointerDrag.transform.parent = _parent.parent.parent;
         }
         public void OnEndDrag(PointerEventData eventData)
         {
@@ -88,7 +88,7 @@ namespace Hopscotch.Common.Utilities
         internal void Reset()
         {
             transform.position = _originalRectPosition;
-            transform.parent = _parent.transform;
+            transform.parent = _parent;
             _dragging = false;
             IsDropped = false;
             _target.gameObject.SetActive(true);

@@ -44,7 +44,7 @@ namespace Hopscotch.Common.Utilities
             // For example, FormatTime(5, 3, 7) builds "7:3:5", which parses to 07:03:05. Values
             // above 23 hours or 59 minutes or seconds make Parse throw.
             DateTime parsedTime = DateTime.Parse(timeValue);
-            return "" + parsedTime.ToString("HH:mm:ss");
+            return parsedTime.ToString("HH:mm:ss");
         }
     }
 }

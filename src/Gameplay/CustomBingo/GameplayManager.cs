@@ -109,10 +109,7 @@ namespace Hopscotch.Gameplay.CustomBingo
         private GameObject FetchTile()
         {
             Tile obj = null;
-            int index = -1;
-            ushort randomIndex = 0;
-
-            index = Utilities.RandomizedIndex<Tile>(index, randomIndex, _tilePrefabs);
+            int index = Utilities.RandomizedIndex(-1, 0, _tilePrefabs);
             if (_tilesPool is not null && _tilesPool.ContainsKey(index))
             {
                 obj = _tilesPool[index].Get<Tile>(_tileContent.transform, false);
@@ -126,10 +123,7 @@ namespace Hopscotch.Gameplay.CustomBingo
         private GameObject FetchItem()
         {
             DraggableItem obj = null;
-            int index = -1;
-            ushort randomIndex = 0;
-
-            index = Utilities.RandomizedIndex<DraggableItem>(index, randomIndex, _itemPrefabs);
+            int index = Utilities.RandomizedIndex(-1, 0, _itemPrefabs);
             if (_itemsPool is not null && _itemsPool.ContainsKey(index))
             {
                 obj = _itemsPool[index].Get<DraggableItem>(_itemContent.transform, false);
@@ -161,13 +155,12 @@ namespace Hopscotch.Gameplay.CustomBingo
 
         private string GetMatrixIndices(int i)
         {
-            int row = 0, col = 0;
-            row = i / GlobalConstants.MAX_BINGO_LENGTH;
-            col = i % GlobalConstants.MAX_BINGO_LENGTH;
+            int row = i / GlobalConstants.MAX_BINGO_LENGTH;
+            int col = i % GlobalConstants.MAX_BINGO_LENGTH;
 
             _tileMatrix[row, col] = _spawnedTiles[i];
             Debug.Log($"TileMatrix ({row},{col}) = {i}");
-            return string.Format($"{row},{col}");
+            return $"{row},{col}";
         }
 
         internal void SetBingoValue()

@@ -74,11 +74,11 @@ namespace Hopscotch.Gameplay.CustomBingo
                 return;
 
             _tileType = TileType.Sprite;
-            _sprite = droppedObj?.GetComponent<Image>().sprite;
+            _sprite = droppedObj.GetComponent<Image>().sprite;
             _image.sprite = _sprite;
 
-            var targetDragdrop = droppedObj?.GetComponent<TargetDragDrop>();
-            var rectTransform = droppedObj?.GetComponent<RectTransform>();
+            var targetDragdrop = droppedObj.GetComponent<TargetDragDrop>();
+            var rectTransform = droppedObj.GetComponent<RectTransform>();
             
             targetDragdrop.IsDropped = targetDragdrop != null;
 

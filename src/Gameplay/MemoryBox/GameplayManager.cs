@@ -101,17 +101,14 @@ namespace Hopscotch.Gameplay.MemoryBox
         private void OnMemoryAdded(DraggableItem draggableItem)
         {
             Debug.Log("On memory added");
-            _memories[(int)MemoryChestSlot.MemoryIndex].SetSprite(draggableItem.GetSprite()); //Set sprite
-            _memories[(int)MemoryChestSlot.MemoryIndex].UpdateData(_memories[(int)MemoryChestSlot.MemoryIndex]?.GetSprite(), MemoryChestSlot.MemoryIndex);
+            _memories[MemoryChestSlot.MemoryIndex].SetSprite(draggableItem.GetSprite()); //Set sprite
+            _memories[MemoryChestSlot.MemoryIndex].UpdateData(_memories[MemoryChestSlot.MemoryIndex]?.GetSprite(), MemoryChestSlot.MemoryIndex);
         }
 
         private GameObject FetchItem()
         {
             DraggableItem obj = null;
-            int index = -1;
-            ushort randomIndex = 0;
-
-            index = Utilities.RandomizedIndex<DraggableItem>(index, randomIndex, _itemPrefabs);
+            int index = Utilities.RandomizedIndex(-1, 0, _itemPrefabs);
             if (_itemsPool is not null && _itemsPool.ContainsKey(index))
             {
                 obj = _itemsPool[index].Get<DraggableItem>(_itemContent.transform, false);
@@ -125,10 +122,7 @@ namespace Hopscotch.Gameplay.MemoryBox
         private GameObject FetchMemory()
         {
             Memory obj = null;
-            int index = -1;
-            ushort randomIndex = 0;
-
-            index = Utilities.RandomizedIndex<Memory>(index, randomIndex, _memoryPrefabs);
+            int index = Utilities.RandomizedIndex(-1, 0, _memoryPrefabs);
             if (_memoriesPool is not null && _memoriesPool.ContainsKey(index))
             {
                 obj = _memoriesPool[index].Get<Memory>(_memoryChestSlot.transform, false);

@@ -39,8 +39,8 @@ namespace Hopscotch.Gameplay.MemoryBox
         private void OnDropped(GameObject droppedObj)
         {
             if (droppedObj == null) { return; }
-            var target = droppedObj?.GetComponent<TargetDragDrop>();
-            var draggable = droppedObj?.GetComponent<DraggableItem>();
+            var target = droppedObj.GetComponent<TargetDragDrop>();
+            var draggable = droppedObj.GetComponent<DraggableItem>();
 
             target.IsDropped = target != null;
 
